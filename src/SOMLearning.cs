@@ -26,7 +26,30 @@ namespace NeuralNetworks.Learning
 
             this.timeConstant = cycles / Math.Log10(this.maxRadius);
 
-            return 1.0;
+            positionLayer layer = (positionLayer)this.network.getLayer(this.network.SLayer);
+            double error = 0;
+            for (int step = 0; step < cycles; step++)
+            {
+                error = 0;
+                foreach (double[] input in inputs)
+                {
+                    // Najblizsi neuron a jeho vzdialenost od vstupu
+                    int bmu = layer.BMU(input);
+                    error = Math.Max(error, layer.getNeuron(bmu).LastOutput);
+
+                    // Posun vah neuronov k vstupu podla vzdialenosti od BMU na mape
+                    for (int n = 0; n < layer.getSize(); n++)
+                    {
+                        neuron neuron = layer.getNeuron(n);
+                        double influence = this.learningRateDecayFunction(step) * this.theta(Math.Abs(n - bmu), step);
+                        for (int w = 0; w < neuron.getNInputs(); w++)
+                        {
+                            neuron.setWeight(w, neuron.getWeight(w) + influence * (input[w] - neuron.getWeight(w)));
+                        }
+                    }
+                }
+            }
+            return error;
         }
 
         private double radiusDecayFunction(int step)

@@ -30,6 +30,7 @@ namespace NeuralNetworks.Networks
 
         public override void saveNetwork()
         {
+            this.saveLayers();
         }
 
         public int SLayer

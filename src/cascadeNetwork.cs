@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using NeuralNetworks.Neurons;
 using NeuralNetworks.Layers;
 using NeuralNetworks.Functions;
@@ -76,6 +77,7 @@ namespace NeuralNetworks.Networks
 
         public override void saveNetwork()
         {
+            this.saveLayers();
         }
         /// <summary>
         /// Computes output value of network for given input
@@ -101,7 +103,7 @@ namespace NeuralNetworks.Networks
 
             for (int i = 1; i < this.nLayers - 1; i++)
             {
-                this.layers[i].output(pom).CopyTo(pom, pom_incr);
+                this.layers[i].output(pom.Take(pom_incr).ToArray()).CopyTo(pom, pom_incr);
                 pom_incr++;
             }
 

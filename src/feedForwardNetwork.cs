@@ -60,7 +60,7 @@ namespace NeuralNetworks.Networks
         public double[][] BPOutput(double[] inputs)
         {
             double[][] tmp = new double[this.nLayers][];
-            tmp[0] = inputs;
+            tmp[0] = this.layers[0].output(inputs);
 
             for (int i = 1; i < this.nLayers; i++)
             {
@@ -71,6 +71,7 @@ namespace NeuralNetworks.Networks
 
         public override void saveNetwork()
         {
+            this.saveLayers();
         }
 
 

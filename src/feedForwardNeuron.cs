@@ -55,8 +55,6 @@ namespace NeuralNetworks.Neurons
             this.lastInput = sum - this.threshold;
             this.lastOutput = this.activationFunction.output(sum, this.threshold);
 
-            this.calculateDerivedOutput();
-
             return this.lastOutput;
         }
         /// <summary>
@@ -65,6 +63,7 @@ namespace NeuralNetworks.Neurons
         /// <returns></returns>
         public double derivedOutput()
         {
+            this.calculateDerivedOutput();
             return this.lastDerivedOutput;
         }
         /// <summary>

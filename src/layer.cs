@@ -121,7 +121,8 @@ namespace NeuralNetworks.Layers
 
         public void addInput()
         {
-            ((cascadeNeuron)neurons[0]).addInput();
+            foreach (cascadeNeuron neuron in this.neurons)
+                neuron.addInput();
         }
 
 

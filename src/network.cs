@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Xml;
 using NeuralNetworks.Layers;
 using NeuralNetworks.Functions;
 using NeuralNetworks.Neurons;
@@ -47,6 +48,12 @@ namespace NeuralNetworks.Networks
                 throw new Exception("Chybny index vrstvy.");
             }
             this.layers.Insert(position, layer);
+
+            if (layer.GetType() != typeof(inputLayer))
+            {
+                this.nWLayers++;
+            }
+            this.nLayers++;
         }
 
         /// <summary>
@@ -83,6 +90,55 @@ namespace NeuralNetworks.Networks
         public int NWLayers
         {
             get { return this.nWLayers; }
+        }
+
+        /// <summary>
+        /// Writes layers in order, each with its size and weights of its neurons, to XML file named by network class
+        /// </summary>
+        protected void saveLayers()
+        {
+            using (XmlWriter writer = createXml(this.GetType().Name))
+            {
+                foreach (layer lr in this.layers)
+                {
+                    writer.WriteStartElement("layer");
+                    writer.WriteAttributeString("size", lr.getSize().ToString());
+                    if (lr.getNeurons() != null)
+                    {
+                        foreach (neuron n in lr.getNeurons())
+                        {
+                            feedForwardNeuron ffn = n as feedForwardNeuron;
+                            writeNeuron(writer, n.getWeights(), ffn == null ? (double?)null : ffn.Threshold);
+                        }
+                    }
+                    writer.WriteEndElement();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Creates XML file <i>name</i>.xml in current folder and opens its root element <i>name</i>
+        /// </summary>
+        internal static XmlWriter createXml(string name)
+        {
+            XmlWriterSettings settings = new XmlWriterSettings();
+            settings.Indent = true;
+            XmlWriter writer = XmlWriter.Create(name + ".xml", settings);
+            writer.WriteStartElement(name);
+            return writer;
+        }
+
+        /// <summary>
+        /// Writes neuron element with its weights and threshold (null when neuron has none)
+        /// </summary>
+        internal static void writeNeuron(XmlWriter writer, double[] weights, double? threshold)
+        {
+            writer.WriteStartElement("neuron");
+            if (threshold.HasValue)
+                writer.WriteAttributeString("threshold", XmlConvert.ToString(threshold.Value));
+            foreach (double w in weights)
+                writer.WriteElementString("weight", XmlConvert.ToString(w));
+            writer.WriteEndElement();
         }
 
     }

@@ -11,7 +11,22 @@ namespace NeuralNetworks
     {
         static void Main(string[] args)
         {
-            cascadeCorrelation();
+            switch (args.Length > 0 ? args[0] : "cascadeCorrelation")
+            {
+                case "cascadeCorrelation": cascadeCorrelation(); break;
+                case "learningTest": learningTest(); break;
+                case "SOM": SOM(); break;
+                case "deltaRule": deltaRule(); break;
+                case "sinus": sinus(); break;
+                case "xor": xor(); break;
+                case "perceptron": perceptron(); break;
+                case "perceptron3DXOR": perceptron3DXOR(); break;
+                case "vysokyVystup": vysokyVystup(); break;
+                case "hopfield": hopfield(); break;
+                default:
+                    Console.WriteLine("Neznama uloha. Zname ulohy: cascadeCorrelation, learningTest, SOM, deltaRule, sinus, xor, perceptron, perceptron3DXOR, vysokyVystup, hopfield");
+                    break;
+            }
             Console.WriteLine("Press any key to continue...");
             Console.ReadLine();
         }
@@ -301,6 +316,30 @@ namespace NeuralNetworks
 
             som.addLayer(inL);
             som.addLayer(pl);
+            som.randomize(0, 1);
+
+            //farby na ucenie mapy
+            double[][] inputs = new double[][]{
+                new double[]{1,0,0},
+                new double[]{0,1,0},
+                new double[]{0,0,1},
+                new double[]{1,1,0},
+                new double[]{0,1,1},
+                new double[]{1,0,1}
+            };
+
+            SOMLearning learn = new SOMLearning(som);
+            learn.LearningRate = 0.5;
+            Console.WriteLine("Chyba siete: {0}", learn.learn(inputs, 1000));
+
+            for (int i = 0; i < inputs.Length; i++)
+            {
+                int bmu = pl.BMU(inputs[i]);
+                Console.Write("Vstup:  ");
+                helper.printArray(inputs[i]);
+                Console.Write("BMU {0}: ", bmu);
+                helper.printArray(pl.getNeuron(bmu).getWeights());
+            }
         }
 
         static void deltaRule()

@@ -41,9 +41,11 @@ namespace NeuralNetworks.Learning
 
             check(inputs, desiredOutputs);           
             
-            outputTraining();
-            inputTraining();
-            inputTraining();
+            do
+            {
+                error = learnCycle();
+            }
+            while (error > minError && iteration < maxCycles);
 
             
             return error;
@@ -556,6 +558,7 @@ namespace NeuralNetworks.Learning
             {
                 x += Math.Sign(corrs[n]) * errors[n];
             }
+            layer.output(networkO);
 
             for (int i = 0; i < layer.getSize(); i++)
             {

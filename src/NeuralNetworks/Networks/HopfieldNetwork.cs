@@ -1,4 +1,5 @@
 using System;
+using System.Xml;
 using NeuralNetworks.Functions;
 
 namespace NeuralNetworks.Networks
@@ -73,6 +74,11 @@ namespace NeuralNetworks.Networks
             weights[index1][index2] = newWeight;
         }
 
+        public double getWeight(int index1, int index2)
+        {
+            return weights[index1][index2];
+        }
+
         #region Vlastnosti
         public int NInputs
         {
@@ -98,7 +104,11 @@ namespace NeuralNetworks.Networks
         #region Ostatne
         public void saveNetwork()
         {
-
+            using (XmlWriter writer = network.createXml("hopfieldNetwork"))
+            {
+                for (int i = 0; i < nInputs; i++)
+                    network.writeNeuron(writer, weights[i], thresholds[i]);
+            }
         }
         #endregion
     }

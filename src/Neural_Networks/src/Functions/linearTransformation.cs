@@ -9,10 +9,11 @@ namespace NeuralNetworks.Functions
         }
 
         public override double[] transform(double[] inputs) {
+            double[] outputs = new double[inputs.Length];
             for (int i = 0; i < inputs.Length; i++) {
-                inputs[i] *= factor;
+                outputs[i] = inputs[i] * factor;
             }
-            return inputs;
+            return outputs;
         }
     }
 }

@@ -86,7 +86,7 @@ namespace NeuralNetworks.Learning
                 neuron.setWeights(weights);
             }
 
-            delta = squareError(input, output);
+            delta = squareError(e.output(input), output);
             return delta;
         }
     }

@@ -38,12 +38,22 @@ namespace NeuralNetworks.Learning
                     network.setWeight(i, j, weight);    // Nastavenie vahy v sieti
                 }
             }
-            return energyFunction();
+            return energyFunction(inputs);
         }
 
 
-        private double energyFunction() {
+        /// <summary>
+        /// Energia siete E = -1/2 * suma w_ij * x_i * x_j, scitana cez vsetky ulozene vzory
+        /// </summary>
+        private double energyFunction(double[][] inputs) {
             double result = 0;
+            foreach (double[] x in inputs) {
+                for (int i = 0; i < network.NInputs; i++) {
+                    for (int j = 0; j < network.NInputs; j++) {
+                        result -= 0.5 * network.getWeight(i, j) * x[i] * x[j];
+                    }
+                }
+            }
             return result;
         }
     }

@@ -1,0 +1,71 @@
+using System;
+using System.Linq;
+using NeuralNetworks.Functions;
+using NeuralNetworks.Layers;
+using NeuralNetworks.Learning;
+using NeuralNetworks.Networks;
+using NeuralNetworks.Neurons;
+using Xunit;
+
+namespace NeuralNetworks.Tests
+{
+    [Collection("konzola")]
+    public class CascadeTests
+    {
+        [Fact]
+        public void StartLearnsXor()
+        {
+            // nastavenie ako v cascadeCorrelation() programu
+            sigmoidActivationFunction sig = new sigmoidActivationFunction(0.7);
+            cascadeNetwork net = new cascadeNetwork(2, 1, sig);
+            cascadeCorrelation cc = new cascadeCorrelation(net);
+            net.lastLayer().getNeuron(0).setWeights(new double[] { 0.3, -0.2, 0.1 });
+
+            double error = cc.learn(FeedForwardTests.xorInputs(), FeedForwardTests.column(0, 1, 1, 0), 10000, 0.001);
+
+            Assert.InRange(error, 0, 0.001);
+            Assert.True(net.NLayers > 2);
+            double[] outputs = FeedForwardTests.xorInputs().Select(i => net.output(i)[0]).ToArray();
+            Assert.True(outputs[0] < 0.5 && outputs[1] > 0.5 && outputs[2] > 0.5 && outputs[3] < 0.5, string.Join(" ", outputs));
+        }
+
+        [Fact]
+        public void TwoOutputsLearnXorAndAnd()
+        {
+            cascadeNetwork net = new cascadeNetwork(2, 2, new sigmoidActivationFunction(0.7));
+            net.lastLayer().getNeuron(0).setWeights(new double[] { 0.3, -0.2, 0.1 });
+            net.lastLayer().getNeuron(1).setWeights(new double[] { -0.1, 0.2, 0.3 });
+            double[][] outputs = { new double[] { 0, 1 }, new double[] { 1, 0 }, new double[] { 1, 0 }, new double[] { 0, 0 } };
+
+            Assert.InRange(new cascadeCorrelation(net).learn(FeedForwardTests.xorInputs(), outputs, 10000, 0.001), 0, 0.001);
+            double[][] inputs = FeedForwardTests.xorInputs();
+            for (int p = 0; p < 4; p++)
+                for (int o = 0; o < 2; o++)
+                    Assert.InRange(Math.Abs(net.output(inputs[p])[o] - outputs[p][o]), 0, 0.5);
+        }
+
+        [Fact]
+        public void HiddenLayerReadsItsBiasAndEveryOutputGetsItsValue()
+        {
+            cascadeNetwork net = new cascadeNetwork(2, 2, new sigmoidActivationFunction(0.7));
+            cascadeLayer hidden = new cascadeLayer(2, new cascadeNeuron(2, 0, new sigmoidActivationFunction(0.7)));
+            hidden.getNeuron(0).setWeights(new double[] { 0.5, -0.5, 2 });
+            net.addHiddenLayer(hidden);
+
+            double[] x = { 1, 1 };
+            Assert.Equal(hidden.output(x)[0], net.lastLayerInput(x)[2]);
+            Assert.Equal(4, net.lastLayer().getNeuron(0).getNInputs());
+            Assert.Equal(4, net.lastLayer().getNeuron(1).getNInputs());
+        }
+
+        [Fact]
+        public void ChecksSizesOfPatterns()
+        {
+            cascadeCorrelation cc = new cascadeCorrelation(new cascadeNetwork(2, 1));
+            Exception e = Assert.Throws<Exception>(() => cc.learn(FeedForwardTests.xorInputs(), FeedForwardTests.xorInputs(), 10, 0.001));
+            Assert.StartsWith("Velkost pozadovaneho vystupu", e.Message);
+            e = Assert.Throws<Exception>(() => cc.learn(FeedForwardTests.column(0, 1), FeedForwardTests.column(0, 1), 10, 0.001));
+            Assert.StartsWith("Velkost pozadovaneho vstupu", e.Message);
+        }
+    }
+}
