@@ -31,6 +31,7 @@ namespace NeuralNetworks.Learning
             for (int step = 0; step < cycles; step++)
             {
                 error = 0;
+                double rate = this.learningRateDecayFunction(step);
                 foreach (double[] input in inputs)
                 {
                     // Najblizsi neuron a jeho vzdialenost od vstupu
@@ -41,7 +42,7 @@ namespace NeuralNetworks.Learning
                     for (int n = 0; n < layer.getSize(); n++)
                     {
                         neuron neuron = layer.getNeuron(n);
-                        double influence = this.learningRateDecayFunction(step) * this.theta(Math.Abs(n - bmu), step);
+                        double influence = rate * this.theta(Math.Abs(n - bmu), step);
                         for (int w = 0; w < neuron.getNInputs(); w++)
                         {
                             neuron.setWeight(w, neuron.getWeight(w) + influence * (input[w] - neuron.getWeight(w)));
