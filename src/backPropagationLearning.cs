@@ -112,8 +112,8 @@ namespace NeuralNetworks.Learning
                     // Go neuron by neuron in the following layer
                     for (int j = 0; j < outl.getSize(); j++)
                     {
-                        // Calculate sum of weighted deltas
-                        tmp += this.deltas[i][j] * outl.getNeuron(j).getWeight(n);
+                        // Calculate sum of weighted deltas, each times derived output of its neuron
+                        tmp += this.deltas[i][j] * ((feedForwardNeuron)outl.getNeuron(j)).derivedOutput() * outl.getNeuron(j).getWeight(n);
                     }
                     this.deltas[i - 1][n] = tmp;
                 }

@@ -45,6 +45,32 @@ namespace NeuralNetworks.Tests
         }
 
         [Fact]
+        public void CandidateWeightsClimbCorrelation()
+        {
+            // vystup daleko od ziadanych hodnot, priemer rezidua nie je nula
+            cascadeNetwork net = new cascadeNetwork(2, 1, new sigmoidActivationFunction(0.7));
+            net.lastLayer().getNeuron(0).setWeights(new double[] { 0, 0, -3 });
+            cascadeLayer candidate = new cascadeLayer(2, new cascadeNeuron(2, 0, new sigmoidActivationFunction(0.7)));
+            double[][] inputs = FeedForwardTests.xorInputs(), outputs = FeedForwardTests.column(0, 1, 1, 0);
+            double[] E = inputs.Select((x, p) => net.output(x)[0] - outputs[p][0]).ToArray();
+            Func<double[], double> correlation = w =>
+            {
+                candidate.getNeuron(0).setWeights(w);
+                double[] V = inputs.Select(x => candidate.output(net.lastLayerInput(x))[0]).ToArray();
+                return Math.Abs(V.Select((v, p) => (v - V.Average()) * (E[p] - E.Average())).Sum());
+            };
+            double[] start = { 0.5, -0.8, 0.2 };
+            double[] gradient = start.Select((s, i) =>
+                correlation(start.Select((t, j) => j == i ? t + 1e-6 : t).ToArray()) - correlation(start.Select((t, j) => j == i ? t - 1e-6 : t).ToArray())).ToArray();
+            candidate.getNeuron(0).setWeights((double[])start.Clone());
+
+            new resilientInputLearning(net, candidate, inputs, outputs).learnEpoch();
+            double[] after = candidate.getNeuron(0).getWeights();
+            for (int i = 0; i < start.Length; i++)
+                Assert.Equal(Math.Sign(gradient[i]), Math.Sign(after[i] - start[i]));
+        }
+
+        [Fact]
         public void HiddenLayerReadsItsBiasAndEveryOutputGetsItsValue()
         {
             cascadeNetwork net = new cascadeNetwork(2, 2, new sigmoidActivationFunction(0.7));

@@ -125,6 +125,24 @@ namespace NeuralNetworks.Tests
         }
 
         [Fact]
+        public void BackPropagationStepsHiddenWeightAgainstGradient()
+        {
+            // jeden krok meni vahu skrytej vrstvy o -rychlost * dE/dw, E = 0.5 (d - o)^2
+            backPropagationNetwork net = new backPropagationNetwork(new int[] { 2, 2, 1 });
+            double[][][] w = { new double[][] { new double[] { 0.4, -0.3, 0.2 }, new double[] { -0.5, 0.6, 0.1 } },
+                new double[][] { new double[] { 1.5, -1.2, 0.3 } } };
+            double[] x = { 1, 0 };
+            Func<double, double> error = v => { w[0][0][0] = v; helper.setWeights(w, net); double o = net.output(x)[0]; return 0.5 * (1 - o) * (1 - o); };
+            double gradient = (error(0.4 + 1e-6) - error(0.4 - 1e-6)) / 2e-6;
+            error(0.4);
+            backPropagationLearning learning = new backPropagationLearning(net);
+            learning.LearningRate = 0.5;
+
+            learning.learn(new double[][] { x }, column(1), 1, 0);
+            Assert.Equal(0.4 - 0.5 * gradient, helper.getWeights(net)[0][0][0], 6);
+        }
+
+        [Fact]
         public void LinearOutputNetworkReachesLargeTargets()
         {
             // nastavenie ako v ukazke vysokyVystup

@@ -544,7 +544,8 @@ namespace NeuralNetworks.Learning
             for (int n = 0; n < numOut; n++)
             {
                 outputs[n] = (desiredOutput[n] - outputs[n]);
-                errors[n] = outputs[n] - meanError[n];
+                // meanError je priemer (vystup - ziadany), teda priemer rezidua je -meanError
+                errors[n] = outputs[n] + meanError[n];
             }
 
             double[] corrs = new double[numOut];
