@@ -105,6 +105,12 @@ namespace NeuralNetworks.Learning
             for (int i = outputN - 1; i > 0; i--)
             {
                 l = e.getLayer(i);
+                // Derived outputs of the following layer, once for all neurons in layer l
+                double[] derived = new double[outl.getSize()];
+                for (int j = 0; j < derived.Length; j++)
+                {
+                    derived[j] = ((feedForwardNeuron)outl.getNeuron(j)).derivedOutput();
+                }
                 // First go neuron by neuron in layer l
                 for (int n = 0; n < l.getSize(); n++)
                 {
@@ -113,7 +119,7 @@ namespace NeuralNetworks.Learning
                     for (int j = 0; j < outl.getSize(); j++)
                     {
                         // Calculate sum of weighted deltas, each times derived output of its neuron
-                        tmp += this.deltas[i][j] * ((feedForwardNeuron)outl.getNeuron(j)).derivedOutput() * outl.getNeuron(j).getWeight(n);
+                        tmp += this.deltas[i][j] * derived[j] * outl.getNeuron(j).getWeight(n);
                     }
                     this.deltas[i - 1][n] = tmp;
                 }
