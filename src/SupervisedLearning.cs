@@ -14,7 +14,7 @@ namespace NeuralNetworks.Learning
     public abstract class supervisedLearning
     {
        #region Attributes
-        protected feedForwardNetwork e;
+        protected feedForwardNetwork network;
 
         protected double learningRate;
 
@@ -48,11 +48,11 @@ namespace NeuralNetworks.Learning
             {
                 throw new Exception("Pocet prvkov vo vstupnych a vystupnych vektoroch nie je rovnaky.");
             }
-            if (outputs[0].Length != this.e.getLayer(this.outputN).getSize())
+            if (outputs[0].Length != this.network.getLayer(this.outputN).getSize())
             {
                 throw new Exception("Velkost pozadovaneho vystupu nezodpoveda poctu vystupnych neuronov.");
             }
-            if (inputs[0].Length != this.e.getLayer(0).getSize())
+            if (inputs[0].Length != this.network.getLayer(0).getSize())
             {
                 throw new Exception("Velkost pozadovaneho vstupu nezodpoveda poctu vstupnych neuronov.");
             }

@@ -26,7 +26,7 @@ namespace NeuralNetworks.Learning
         /// <param name="network"></param>
         public backPropagationLearning(feedForwardNetwork network)
         {
-            this.e = network;
+            this.network = network;
             this.learningRate = 0.2;
             this.outputN = network.NLayers - 1;
             this.errorList = new List<double>();
@@ -79,7 +79,7 @@ namespace NeuralNetworks.Learning
         /// <returns></returns>
         protected double learnPair(double[] input, double[] output)
         {
-            this.networkOutputs = this.e.BPOutput(input);
+            this.networkOutputs = this.network.BPOutput(input);
             this.calculateDelta(this.networkOutputs[this.outputN], output);
             this.updateWeights();
 
@@ -101,10 +101,10 @@ namespace NeuralNetworks.Learning
 
             layer l;
             // Go from output layer to first hidden
-            layer outl = e.getLayer(outputN);
+            layer outl = network.getLayer(outputN);
             for (int i = outputN - 1; i > 0; i--)
             {
-                l = e.getLayer(i);
+                l = network.getLayer(i);
                 // Derived outputs of the following layer, once for all neurons in layer l
                 double[] derived = new double[outl.getSize()];
                 for (int j = 0; j < derived.Length; j++)
@@ -132,12 +132,12 @@ namespace NeuralNetworks.Learning
         /// </summary>
         protected virtual void initializeDeltaMatrix()
         {
-            this.deltas = new double[this.e.NWLayers][];
+            this.deltas = new double[this.network.NWLayers][];
 
             // Goint layer by layer
-            for (int j = e.NLayers - 1; j > 0; j--)
+            for (int j = network.NLayers - 1; j > 0; j--)
             {
-                this.deltas[j - 1] = new double[e.getLayer(j).getSize()];
+                this.deltas[j - 1] = new double[network.getLayer(j).getSize()];
                 for (int i = 0; i < this.deltas[j - 1].Length; i++)
                 {
                     this.deltas[j - 1][i] = 0.0;
@@ -158,7 +158,7 @@ namespace NeuralNetworks.Learning
             // Start at first hidden
             for (int i = 1; i <= outputN; i++)
             {
-                l = this.e.getLayer(i);
+                l = this.network.getLayer(i);
                 for (int j = 0; j < l.getSize(); j++)
                 {
                     n = (feedForwardNeuron)l.getNeuron(j);

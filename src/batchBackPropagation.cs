@@ -26,7 +26,7 @@ namespace NeuralNetworks.Learning
 
             for (int i = 0; i < inputs.GetLength(0); i++)
             {
-                this.networkOutputs = this.e.BPOutput(inputs[i]);
+                this.networkOutputs = this.network.BPOutput(inputs[i]);
                 this.calculateDelta(this.networkOutputs[this.outputN], outputs[i]);
                 this.updateWeights();
 
@@ -45,7 +45,7 @@ namespace NeuralNetworks.Learning
 
             for (int i = 1; i <= this.outputN; i++)
             {
-                l = this.e.getLayer(i);
+                l = this.network.getLayer(i);
                 for (int j = 0; j < l.getSize(); j++)
                 {
                     n = (feedForwardNeuron)l.getNeuron(j);
@@ -68,7 +68,7 @@ namespace NeuralNetworks.Learning
 
             for (int i = 1; i <= this.outputN; i++)
             {
-                l = this.e.getLayer(i);
+                l = this.network.getLayer(i);
                 for (int j = 0; j < l.getSize(); j++)
                 {
                     n = (feedForwardNeuron)l.getNeuron(j);
@@ -88,17 +88,17 @@ namespace NeuralNetworks.Learning
 
         protected override void initializeDeltaMatrix()
         {
-            this.deltas = new double[this.e.NWLayers][];
-            this.weightUpdates = new double[this.e.NWLayers][][];
+            this.deltas = new double[this.network.NWLayers][];
+            this.weightUpdates = new double[this.network.NWLayers][][];
 
-            for (int i = e.NLayers - 1; i > 0; i--)
+            for (int i = network.NLayers - 1; i > 0; i--)
             {
-                this.weightUpdates[i - 1] = new double[e.getLayer(i).getSize()][];
-                this.deltas[i - 1] = new double[e.getLayer(i).getSize()];
+                this.weightUpdates[i - 1] = new double[network.getLayer(i).getSize()][];
+                this.deltas[i - 1] = new double[network.getLayer(i).getSize()];
 
-                for (int j = 0; j < e.getLayer(i).getSize(); j++)
+                for (int j = 0; j < network.getLayer(i).getSize(); j++)
                 {
-                    this.weightUpdates[i - 1][j] = new double[e.getLayer(i).getNeuron(j).getNInputs()];
+                    this.weightUpdates[i - 1][j] = new double[network.getLayer(i).getNeuron(j).getNInputs()];
                 }
 
 

@@ -27,7 +27,7 @@ namespace NeuralNetworks.Learning
             negativeChange = 0.5;
             updateMax = 50;
             updateMin = 0.000001;
-            e = network;
+            this.network = network;
             this.initializeDeltaMatrix();
         }
         #endregion        
@@ -37,7 +37,7 @@ namespace NeuralNetworks.Learning
             double error = 0;
             for (int p = 0; p < inputs.GetLength(0); p++)
             {
-                networkOutputs = e.BPOutput(inputs[p]);
+                networkOutputs = network.BPOutput(inputs[p]);
 
                 calculateDelta(networkOutputs[outputN], outputs[p]);
 
@@ -51,21 +51,21 @@ namespace NeuralNetworks.Learning
 
         protected override void initializeDeltaMatrix()
         {
-            deltas = new double[e.NWLayers][];
-            updateFactor = new double[e.NWLayers][][];
-            weightUpdates = new double[e.NWLayers][][];
-            oldWeightUpdates = new double[e.NWLayers][][];
-            for (int L = e.NLayers - 1; L > 0; L--)
+            deltas = new double[network.NWLayers][];
+            updateFactor = new double[network.NWLayers][][];
+            weightUpdates = new double[network.NWLayers][][];
+            oldWeightUpdates = new double[network.NWLayers][][];
+            for (int L = network.NLayers - 1; L > 0; L--)
             {
-                updateFactor[L - 1] = new double[e.getLayer(L).getSize()][];
-                weightUpdates[L - 1] = new double[e.getLayer(L).getSize()][];
-                oldWeightUpdates[L - 1] = new double[e.getLayer(L).getSize()][];
-                deltas[L - 1] = new double[e.getLayer(L).getSize()];                
-                for (int n = 0; n < e.getLayer(L).getSize(); n++)
+                updateFactor[L - 1] = new double[network.getLayer(L).getSize()][];
+                weightUpdates[L - 1] = new double[network.getLayer(L).getSize()][];
+                oldWeightUpdates[L - 1] = new double[network.getLayer(L).getSize()][];
+                deltas[L - 1] = new double[network.getLayer(L).getSize()];                
+                for (int n = 0; n < network.getLayer(L).getSize(); n++)
                 {
-                    weightUpdates[L-1][n] = new double[e.getLayer(L).getNeuron(n).getNInputs()];
-                    updateFactor[L - 1][n] = new double[e.getLayer(L).getNeuron(n).getNInputs()];
-                    oldWeightUpdates[L-1][n] = new double[e.getLayer(L).getNeuron(n).getNInputs()];
+                    weightUpdates[L-1][n] = new double[network.getLayer(L).getNeuron(n).getNInputs()];
+                    updateFactor[L - 1][n] = new double[network.getLayer(L).getNeuron(n).getNInputs()];
+                    oldWeightUpdates[L-1][n] = new double[network.getLayer(L).getNeuron(n).getNInputs()];
                 }
                 for (int i = 0; i < deltas[L - 1].Length; i++) 
                 { 
@@ -93,7 +93,7 @@ namespace NeuralNetworks.Learning
             double update;
             for (int l = 1; l <= outputN; l++)
             {
-                L = e.getLayer(l);                
+                L = network.getLayer(l);                
                 for (int i = 0; i < L.getSize(); i++)
                 {
                     neuron = (feedForwardNeuron) L.getNeuron(i);
@@ -113,7 +113,7 @@ namespace NeuralNetworks.Learning
             feedForwardNeuron neuron;
             for (int l = 1; l <= outputN; l++)
             {
-                L = e.getLayer(l);
+                L = network.getLayer(l);
                 int WCount;
                 for (int n = 0; n < L.getSize(); n++)
                 {

@@ -36,7 +36,7 @@ namespace NeuralNetworks.Learning
 
             for (int l = 1; l <= outputN; l++)
             {
-                L = e.getLayer(l);
+                L = network.getLayer(l);
 
                 for (int i = 0; i < L.getSize(); i++)
                 {
@@ -60,20 +60,20 @@ namespace NeuralNetworks.Learning
         /// </summary>
         protected override void initializeDeltaMatrix()
         {
-            deltas = new double[e.NWLayers][];
-            momentumMatrix = new double[e.NWLayers][][];
-            weightUpdates = new double[e.NWLayers][][];
+            deltas = new double[network.NWLayers][];
+            momentumMatrix = new double[network.NWLayers][][];
+            weightUpdates = new double[network.NWLayers][][];
 
-            for (int l = e.NLayers - 1; l > 0; l--)
+            for (int l = network.NLayers - 1; l > 0; l--)
             {
-                momentumMatrix[l - 1] = new double[e.getLayer(l).getSize()][];
-                weightUpdates[l - 1] = new double[e.getLayer(l).getSize()][];
-                deltas[l - 1] = new double[e.getLayer(l).getSize()];
+                momentumMatrix[l - 1] = new double[network.getLayer(l).getSize()][];
+                weightUpdates[l - 1] = new double[network.getLayer(l).getSize()][];
+                deltas[l - 1] = new double[network.getLayer(l).getSize()];
 
-                for (int i = 0; i < e.getLayer(l).getSize(); i++)
+                for (int i = 0; i < network.getLayer(l).getSize(); i++)
                 {
-                    weightUpdates[l - 1][i] = new double[e.getLayer(l).getNeuron(i).getNInputs()];
-                    momentumMatrix[l - 1][i] = new double[e.getLayer(l).getNeuron(i).getNInputs()];
+                    weightUpdates[l - 1][i] = new double[network.getLayer(l).getNeuron(i).getNInputs()];
+                    momentumMatrix[l - 1][i] = new double[network.getLayer(l).getNeuron(i).getNInputs()];
                 }
 
                 for (int i = 0; i < deltas[l - 1].Length; i++)
@@ -104,7 +104,7 @@ namespace NeuralNetworks.Learning
 
             for (int l = 1; l <= outputN; l++)
             {
-                L = e.getLayer(l);
+                L = network.getLayer(l);
 
                 for (int i = 0; i < L.getSize(); i++)
                 {

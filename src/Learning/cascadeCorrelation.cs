@@ -10,7 +10,7 @@ namespace NeuralNetworks.Learning
 {
     public class cascadeCorrelation: supervisedLearning
     {
-        protected cascadeNetwork network;
+        protected new cascadeNetwork network;
         protected int candidateUnits;
         private int maxCycles;
         protected double[][] inputs;

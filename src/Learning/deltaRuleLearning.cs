@@ -10,7 +10,7 @@ namespace NeuralNetworks.Learning
     public class deltaRuleLearning : supervisedLearning
     {
         public deltaRuleLearning(feedForwardNetwork network) {
-            e = network;
+            this.network = network;
             if (network.NWLayers != 1)
                 throw new Exception("Chybny pocet vrstiev v sieti.\nUcenie perceptron vyzaduje len 1 skrytu vrstvu v sieti.");
             learningRate = 0.2;
@@ -59,7 +59,7 @@ namespace NeuralNetworks.Learning
         /// <param name="output">Vypocitany vystupny vektor</param>
         protected double learnPair(double[] input, double[] output) {
             // Premenne
-            layer layer = e.getLayer(e.NLayers - 1);
+            layer layer = network.getLayer(network.NLayers - 1);
             feedForwardNeuron neuron;
             double[] weights;
             double delta;
@@ -86,7 +86,7 @@ namespace NeuralNetworks.Learning
                 neuron.setWeights(weights);
             }
 
-            delta = squareError(e.output(input), output);
+            delta = squareError(network.output(input), output);
             return delta;
         }
     }

@@ -20,7 +20,7 @@ namespace NeuralNetworks.Learning
             error = 0;
             for (int n = 0; n < inputs.GetLength(0); n++)
             {
-                networkOutputs = e.BPOutput(inputs[n]);
+                networkOutputs = network.BPOutput(inputs[n]);
                 calculateDelta(networkOutputs[outputN], outputs[n]);
                 updateWeights();
                 error += squareError(networkOutputs[outputN], outputs[n]);

@@ -33,7 +33,7 @@ namespace NeuralNetworks.Learning
             feedForwardNeuron neuron;
             double weight, factor, momentum;
             for (int l = 1; l <= outputN; l++) {   // Prejdeme vsetky vrstvy okrem vstupnej
-                layer = e.getLayer(l);
+                layer = network.getLayer(l);
                 for (int n = 0; n < layer.getSize(); n++) {
                     neuron = (feedForwardNeuron)layer.getNeuron(n);
                     factor = LearningRate * deltas[l - 1][n] * neuron.derivedOutput();
@@ -55,14 +55,14 @@ namespace NeuralNetworks.Learning
         /// Metoda inicialiuje maticu deltas
         /// </summary>
         protected override void initializeDeltaMatrix() {
-            deltas = new double[e.NWLayers][];
-            momentumMatrix = new double[e.NWLayers][][];
+            deltas = new double[network.NWLayers][];
+            momentumMatrix = new double[network.NWLayers][][];
 
-            for (int i = e.NLayers - 1; i > 0; i--) {
-                momentumMatrix[i - 1] = new double[e.getLayer(i).getSize()][];
-                deltas[i - 1] = new double[e.getLayer(i).getSize()];
-                for (int j = 0; j < e.getLayer(i).getSize(); j++) {
-                    momentumMatrix[i - 1][j] = new double[e.getLayer(i).getNeuron(j).getNInputs()];
+            for (int i = network.NLayers - 1; i > 0; i--) {
+                momentumMatrix[i - 1] = new double[network.getLayer(i).getSize()][];
+                deltas[i - 1] = new double[network.getLayer(i).getSize()];
+                for (int j = 0; j < network.getLayer(i).getSize(); j++) {
+                    momentumMatrix[i - 1][j] = new double[network.getLayer(i).getNeuron(j).getNInputs()];
                 }
                 for (int j = 0; j < deltas[i - 1].Length; j++) {
                     deltas[i - 1][j] = 0;

@@ -10,7 +10,7 @@ namespace NeuralNetworks.Learning
     public class perceptronLearning : supervisedLearning
     {
         public perceptronLearning(feedForwardNetwork network) {
-            e = network;
+            this.network = network;
             if (network.NWLayers != 1) 
                 throw new Exception("Chybny pocet vrstiev v sieti.\nUcenie perceptron vyzaduje len 1 skrytu vrstvu v sieti.");
             learningRate = 0.2;
@@ -60,7 +60,7 @@ namespace NeuralNetworks.Learning
         /// <param name="output">Vypocitany vystupny vektor</param>
         public double learnPair(double[] input, double[] output) {
             // Premenne
-            layer layer = e.getLayer(e.NLayers - 1);
+            layer layer = network.getLayer(network.NLayers - 1);
             feedForwardNeuron neuron;
             double[] weights;
             double delta;
@@ -95,7 +95,7 @@ namespace NeuralNetworks.Learning
         /// </summary>
         private double networkError(double[] input, double[] output) {
             double error = 0;
-            double[] realOutput = e.output(input);
+            double[] realOutput = network.output(input);
             for (int i = 0; i < output.Length; i++) {
                 error += 0.5 * (output[i] - realOutput[i]) * (output[i] - realOutput[i]);
             }

@@ -25,7 +25,7 @@ namespace NeuralNetworks.Learning
             for (int i = 0; i < inputs.GetLength(0); i++) {
 
                 // Feed forward
-                networkOutputs = e.BPOutput(inputs[i]);
+                networkOutputs = network.BPOutput(inputs[i]);
 
                 // Calculating deltas
                 calculateDelta(networkOutputs[outputN], outputs[i]);
@@ -44,21 +44,21 @@ namespace NeuralNetworks.Learning
         }
 
         protected override void initializeDeltaMatrix() {
-            deltas = new double[e.NWLayers][];
-            oldDerivations = new double[e.NWLayers][][];
-            weightUpdates = new double[e.NWLayers][][];
-            oldWeightUpdates = new double[e.NWLayers][][];
+            deltas = new double[network.NWLayers][];
+            oldDerivations = new double[network.NWLayers][][];
+            weightUpdates = new double[network.NWLayers][][];
+            oldWeightUpdates = new double[network.NWLayers][][];
 
-            for (int i = e.NLayers - 1; i > 0; i--) {
-                oldDerivations[i - 1] = new double[e.getLayer(i).getSize()][];
-                weightUpdates[i - 1] = new double[e.getLayer(i).getSize()][];
-                oldWeightUpdates[i - 1] = new double[e.getLayer(i).getSize()][];
+            for (int i = network.NLayers - 1; i > 0; i--) {
+                oldDerivations[i - 1] = new double[network.getLayer(i).getSize()][];
+                weightUpdates[i - 1] = new double[network.getLayer(i).getSize()][];
+                oldWeightUpdates[i - 1] = new double[network.getLayer(i).getSize()][];
 
-                deltas[i - 1] = new double[e.getLayer(i).getSize()];
-                for (int j = 0; j < e.getLayer(i).getSize(); j++) {
-                    weightUpdates[i - 1][j] = new double[e.getLayer(i).getNeuron(j).getNInputs()];
-                    oldDerivations[i - 1][j] = new double[e.getLayer(i).getNeuron(j).getNInputs()];
-                    oldWeightUpdates[i - 1][j] = new double[e.getLayer(i).getNeuron(j).getNInputs()];
+                deltas[i - 1] = new double[network.getLayer(i).getSize()];
+                for (int j = 0; j < network.getLayer(i).getSize(); j++) {
+                    weightUpdates[i - 1][j] = new double[network.getLayer(i).getNeuron(j).getNInputs()];
+                    oldDerivations[i - 1][j] = new double[network.getLayer(i).getNeuron(j).getNInputs()];
+                    oldWeightUpdates[i - 1][j] = new double[network.getLayer(i).getNeuron(j).getNInputs()];
                 }
                 for (int j = 0; j < deltas[i - 1].Length; j++) {
                     deltas[i - 1][j] = 0;
@@ -79,7 +79,7 @@ namespace NeuralNetworks.Learning
             feedForwardNeuron neuron;
             double deltaTemp, newWeightUpdate;
             for (int l = 1; l <= outputN; l++) {   // Prejdeme vsetky vrstvy okrem vstupnej
-                layer = e.getLayer(l);
+                layer = network.getLayer(l);
                 for (int n = 0; n < layer.getSize(); n++) {
                     neuron = (feedForwardNeuron)layer.getNeuron(n);
                     deltaTemp = deltas[l - 1][n] * neuron.derivedOutput();
@@ -97,7 +97,7 @@ namespace NeuralNetworks.Learning
             feedForwardNeuron neuron;
             for (int l = 1; l <= outputN; l++)  // Prejdeme vsetky vrstvy okrem vstupnej
             {
-                layer = e.getLayer(l);
+                layer = network.getLayer(l);
                 for (int n = 0; n < layer.getSize(); n++) {
                     neuron = (feedForwardNeuron)layer.getNeuron(n);
                     for (int i = 0; i < neuron.getNInputs() - 1; i++) {
@@ -120,7 +120,7 @@ namespace NeuralNetworks.Learning
             double temp = growFactor / (1 + growFactor);
 
             for (l = 1; l <= outputN; l++) { // Prejdeme vsetky vrstvy okrem vstupnej
-                layer = e.getLayer(l);
+                layer = network.getLayer(l);
                 for (n = 0; n < layer.getSize(); n++) {
                     neuron = (feedForwardNeuron)layer.getNeuron(n);
                     for (i = 0; i < neuron.getNInputs(); i++) {

@@ -35,7 +35,7 @@ namespace NeuralNetworks.Learning
             double error = 0;
             for (int i = 0; i < inputs.GetLength(0); i++) {
                 // Feed forward
-                networkOutputs = e.BPOutput(inputs[i]);
+                networkOutputs = network.BPOutput(inputs[i]);
 
                 // Calculating deltas
                 calculateDelta(networkOutputs[outputN], outputs[i]);
