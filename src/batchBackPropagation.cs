@@ -109,7 +109,7 @@ namespace NeuralNetworks.Learning
             }
         }
 
-        protected virtual void initializeWeights()
+        protected virtual void initializeWeightUpdates()
         {
             for (int i = 0; i < this.weightUpdates.Length; i++)
             {

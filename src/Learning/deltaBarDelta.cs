@@ -29,7 +29,7 @@ namespace NeuralNetworks.Learning
         }
 
         protected override double learnEpoch(double[][] inputs, double[][] outputs) {
-            initializeWeights();
+            initializeWeightUpdates();
             double error = 0;
 
             for (int i = 0; i < inputs.GetLength(0); i++) {

@@ -22,7 +22,7 @@ namespace NeuralNetworks.Learning
         public double learn(double[][] inputs) {
             // Nacitame informacie o sieti
             int NInputs = network.NInputs;
-            int ninputs = inputs.GetLength(0);
+            int nPatterns = inputs.GetLength(0);
 
             double weight;
 
@@ -31,7 +31,7 @@ namespace NeuralNetworks.Learning
                 for (int j = 0; j < NInputs; j++) {
                     weight = 0;
                     if (i != j) { // Nastavit vahu i-j na 0
-                        for (int s = 0; s < ninputs; s++) {
+                        for (int s = 0; s < nPatterns; s++) {
                             weight += inputs[s][i] * inputs[s][j];
                         }
                     }

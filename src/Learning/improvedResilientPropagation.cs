@@ -16,7 +16,7 @@ namespace NeuralNetworks.Learning
 
         protected override double learnEpoch(double[][] inputs, double[][] outputs)
         {
-            initializeWeights();
+            initializeWeightUpdates();
             error = 0;
             for (int n = 0; n < inputs.GetLength(0); n++)
             {

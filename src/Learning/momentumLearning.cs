@@ -31,21 +31,21 @@ namespace NeuralNetworks.Learning
         protected override void updateWeights() {
             layer layer;
             feedForwardNeuron neuron;
-            double weight, factor, momentum;
+            double weight, factor, update;
             for (int l = 1; l <= outputN; l++) {   // Prejdeme vsetky vrstvy okrem vstupnej
                 layer = network.getLayer(l);
                 for (int n = 0; n < layer.getSize(); n++) {
                     neuron = (feedForwardNeuron)layer.getNeuron(n);
                     factor = LearningRate * deltas[l - 1][n] * neuron.derivedOutput();
                     for (int i = 0; i < neuron.getNInputs() - 1; i++) {
-                        momentum = factor * networkOutputs[l - 1][i] + this.momentum * momentumMatrix[l - 1][n][i];
-                        momentumMatrix[l - 1][n][i] = momentum;
-                        weight = neuron.getWeight(i) + momentum;
+                        update = factor * networkOutputs[l - 1][i] + this.momentum * momentumMatrix[l - 1][n][i];
+                        momentumMatrix[l - 1][n][i] = update;
+                        weight = neuron.getWeight(i) + update;
                         neuron.setWeight(i, weight);
                     }
-                    momentum = factor + this.momentum * momentumMatrix[l - 1][n][neuron.getNInputs() - 1];
-                    momentumMatrix[l - 1][n][neuron.getNInputs() - 1] = momentum;
-                    weight = neuron.getWeight(neuron.getNInputs() - 1) + momentum;
+                    update = factor + this.momentum * momentumMatrix[l - 1][n][neuron.getNInputs() - 1];
+                    momentumMatrix[l - 1][n][neuron.getNInputs() - 1] = update;
+                    weight = neuron.getWeight(neuron.getNInputs() - 1) + update;
                     neuron.setWeight(neuron.getNInputs() - 1, weight);
                 }
             }

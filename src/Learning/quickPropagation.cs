@@ -19,7 +19,7 @@ namespace NeuralNetworks.Learning
         }
 
         protected override double learnEpoch(double[][] inputs, double[][] outputs) {
-            initializeWeights();
+            initializeWeightUpdates();
             double error = 0;
 
             for (int i = 0; i < inputs.GetLength(0); i++) {
@@ -37,7 +37,7 @@ namespace NeuralNetworks.Learning
             }
 
             // Setting weights
-            if (iteration == 1) setWeights1();
+            if (iteration == 1) setFirstWeights();
             else setWeights();
 
             return error;
@@ -92,7 +92,7 @@ namespace NeuralNetworks.Learning
             }
         }
 
-        protected void setWeights1() {
+        protected void setFirstWeights() {
             layer layer;
             feedForwardNeuron neuron;
             for (int l = 1; l <= outputN; l++)  // Prejdeme vsetky vrstvy okrem vstupnej
@@ -117,7 +117,7 @@ namespace NeuralNetworks.Learning
             feedForwardNeuron neuron;
             int l, i, n;
             double newWeightUpdate;
-            double temp = growFactor / (1 + growFactor);
+            double shrinkFactor = growFactor / (1 + growFactor);
 
             for (l = 1; l <= outputN; l++) { // Prejdeme vsetky vrstvy okrem vstupnej
                 layer = network.getLayer(l);
@@ -128,7 +128,7 @@ namespace NeuralNetworks.Learning
                         if (oldWeightUpdates[l - 1][n][i] > 0.001) {
                             if (weightUpdates[l - 1][n][i] > 0)
                                 newWeightUpdate += learningRate * weightUpdates[l - 1][n][i];
-                            if (weightUpdates[l - 1][n][i] > temp * oldDerivations[l - 1][n][i])
+                            if (weightUpdates[l - 1][n][i] > shrinkFactor * oldDerivations[l - 1][n][i])
                                 newWeightUpdate += growFactor * oldWeightUpdates[l - 1][n][i];
                             else
                                 newWeightUpdate += oldWeightUpdates[l - 1][n][i] * weightUpdates[l - 1][n][i]
@@ -137,7 +137,7 @@ namespace NeuralNetworks.Learning
                         else if (oldWeightUpdates[l - 1][n][i] < -0.001) {
                             if (weightUpdates[l - 1][n][i] < 0)
                                 newWeightUpdate += learningRate * weightUpdates[l - 1][n][i];
-                            if (weightUpdates[l - 1][n][i] < temp * oldDerivations[l - 1][n][i])
+                            if (weightUpdates[l - 1][n][i] < shrinkFactor * oldDerivations[l - 1][n][i])
                                 newWeightUpdate += growFactor * oldWeightUpdates[l - 1][n][i];
                             else
                                 newWeightUpdate += oldWeightUpdates[l - 1][n][i] * weightUpdates[l - 1][n][i]
