@@ -60,11 +60,9 @@ namespace NeuralNetworks.Networks
 
         public override void addLayer(layer layer)
         {
-            Type inputL = typeof(inputLayer);
-
             this.layers.Add(layer);
 
-            if (layer.GetType() != inputL)
+            if (layer.GetType() != typeof(inputLayer))
             {
                 this.nWLayers++;
             }

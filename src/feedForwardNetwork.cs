@@ -21,11 +21,9 @@ namespace NeuralNetworks.Networks
         /// <param name="layer"></param>
         public override void addLayer(layer layer)
         {
-            Type inputL = typeof(inputLayer);
-            
             this.layers.Add(layer);
 
-            if (layer.GetType() != inputL)
+            if (layer.GetType() != typeof(inputLayer))
             {
                 this.nWLayers++;
             }

@@ -34,8 +34,7 @@ namespace NeuralNetworks.Neurons
 
         public neuron Copy()
         {
-            feedForwardNeuron neuron = new feedForwardNeuron(this.nInputs, this.threshold, this.activationFunction);
-            return neuron;
+            return new feedForwardNeuron(this.nInputs, this.threshold, this.activationFunction);
         }
 
         /// <summary>

@@ -45,8 +45,7 @@ namespace NeuralNetworks.Neurons
         {
             for (int i = 0; i < this.nInputs; i++)
             {
-                double tmp = this.randomValue(min, max);
-                this.weights[i] = tmp;
+                this.weights[i] = this.randomValue(min, max);
             }
         }
 

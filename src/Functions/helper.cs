@@ -90,7 +90,7 @@ namespace NeuralNetworks.Functions
         /// </summary>
         /// <param name="weights">Vahy v sieti</param>
         /// <param name="network">Siet</param>
-        public static void setWeights(double[][][] weights, NeuralNetworks.Networks.feedForwardNetwork network) {
+        public static void setWeights(double[][][] weights, feedForwardNetwork network) {
             NeuralNetworks.Layers.layer layer;
             NeuralNetworks.Neurons.neuron neuron;
             // Prejdem vsetky vrstvy

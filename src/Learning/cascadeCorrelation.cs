@@ -539,7 +539,7 @@ namespace NeuralNetworks.Learning
             int numOut = network.lastLayer().getSize();
             double derOut;
 
-            double[] errors = (double[])desiredOutput.Clone();
+            double[] errors = new double[numOut];
             double[] outputs = network.output(input);
             for (int n = 0; n < numOut; n++)
             {

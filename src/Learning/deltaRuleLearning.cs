@@ -86,8 +86,7 @@ namespace NeuralNetworks.Learning
                 neuron.setWeights(weights);
             }
 
-            delta = squareError(network.output(input), output);
-            return delta;
+            return squareError(network.output(input), output);
         }
     }
 }

@@ -68,7 +68,7 @@ namespace NeuralNetworks
                 //se la stringa è composta da soli numeri, trattasi di regola del tipo X
                 if (int.TryParse(s, out value))
                 {
-                    doubleList.Add(Convert.ToDouble(input[value]));
+                    doubleList.Add(input[value]);
                 }
                 else
                 {
@@ -86,13 +86,13 @@ namespace NeuralNetworks
                             switch (s[n])
                             {
                                 case '+':
-                                    doubleList.Add(Convert.ToDouble(input[value] + input[value1]));
+                                    doubleList.Add(input[value] + input[value1]);
                                     break;
                                 case '-':
-                                    doubleList.Add(Convert.ToDouble(input[value] - input[value1]));
+                                    doubleList.Add(input[value] - input[value1]);
                                     break;
                                 case '*':
-                                    doubleList.Add(Convert.ToDouble(input[value] * input[value1]));
+                                    doubleList.Add(input[value] * input[value1]);
                                     break;
                             }
 
@@ -163,7 +163,7 @@ namespace NeuralNetworks
             int num_layer = net.Layers.Count;
 
             //calcolo dello spazio orizzontale tra 2 layer contigui
-            float spacing_layer = ((float)pbx.ClientSize.Width - (diametro * 2)) / (num_layer - 1);
+            float spacing_layer = (pbx.ClientSize.Width - (diametro * 2)) / (num_layer - 1);
             float spacing_neuron;
             if (viewWeight) spacing_neuron = radius * 4;
             else spacing_neuron = radius * 3;
