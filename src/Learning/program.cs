@@ -36,10 +36,9 @@ namespace NeuralNetworks
 
         static void cascadeCorrelation()
         {
-            NeuralNetworks.Functions.sigmoidActivationFunction sig = new sigmoidActivationFunction(0.7);
-            NeuralNetworks.Neurons.cascadeNeuron cn = new cascadeNeuron(2, 0, sig);
+            sigmoidActivationFunction sig = new sigmoidActivationFunction(0.7);
 
-            NeuralNetworks.Networks.cascadeNetwork cnetwork = new cascadeNetwork(2, 1, sig);
+            cascadeNetwork cnetwork = new cascadeNetwork(2, 1, sig);
             NeuralNetworks.Learning.cascadeCorrelation cc = new NeuralNetworks.Learning.cascadeCorrelation(cnetwork);
             cnetwork.randomize(-1, 1);
 
@@ -85,8 +84,8 @@ namespace NeuralNetworks
             int[] nNeurons = new int[]{1,20,1};
             double a = 0.2;
 
-            NeuralNetworks.Functions.sigmoidActivationFunction sig = new sigmoidActivationFunction(a);
-            NeuralNetworks.Networks.backPropagationNetwork network = new backPropagationNetwork(nNeurons, sig);
+            sigmoidActivationFunction sig = new sigmoidActivationFunction(a);
+            backPropagationNetwork network = new backPropagationNetwork(nNeurons, sig);
 
 
             int iterations = 25000;
@@ -94,15 +93,15 @@ namespace NeuralNetworks
 
             int maxN = 20;
             double error = 0;
-            int maxError = 20;
+            int nRuns = 20;
 
 
 
             double[][] inputs = new double[maxN][];
             double[][] outputs = new double[maxN][];
 
-            double steepness = Math.PI;
-            double step = steepness / maxN;
+            double max = Math.PI;
+            double step = max / maxN;
             double v = 0;
             for (int i = 0; i < maxN; i++)
             {
@@ -119,7 +118,7 @@ namespace NeuralNetworks
             double avarageError = 0;
             double maxErrorObserved = 0;
             double minErrorObserved = 0;
-            double meanErrorObserved = 0;
+            double sumErrorObserved = 0;
         
 
             variableLearningRate VLR;
@@ -136,10 +135,10 @@ namespace NeuralNetworks
             maxErrorObserved = 0;
             minErrorObserved = double.MaxValue;
             avarageError = 0;
-            meanErrorObserved = 0;
+            sumErrorObserved = 0;
             VLR = new variableLearningRate(network);
             time1 = DateTime.Now;
-            for (int i = 0; i < maxError; i++)
+            for (int i = 0; i < nRuns; i++)
             {
                 VLR = new variableLearningRate(network);
                 VLR.LearningRate = learningRate;
@@ -148,14 +147,14 @@ namespace NeuralNetworks
 
                 if (error > maxErrorObserved) maxErrorObserved = error;
                 if (error < minErrorObserved) minErrorObserved = error;
-                meanErrorObserved += error;
+                sumErrorObserved += error;
             }
             time2 = DateTime.Now;
             Console.WriteLine("Pocet cyklov ucenia: {0}\nCas ucenia: ", iterations);
             Console.WriteLine(time2 - time1);
             Console.WriteLine("min error: " + minErrorObserved);
             Console.WriteLine("max error: " + maxErrorObserved);
-            avarageError = meanErrorObserved / maxError;
+            avarageError = sumErrorObserved / nRuns;
             Console.WriteLine("mean error: " + avarageError);
             Console.WriteLine("Learning rate: " + VLR.LearningRate);
             Console.WriteLine();
@@ -166,10 +165,9 @@ namespace NeuralNetworks
             maxErrorObserved = 0;
             minErrorObserved = double.MaxValue;
             avarageError = 0;
-            meanErrorObserved = 0;
-            BP = new backPropagationLearning(network);
+            sumErrorObserved = 0;
             time1 = DateTime.Now;
-            for (int i = 0; i < maxError; i++)
+            for (int i = 0; i < nRuns; i++)
             {
                 BP = new backPropagationLearning(network);
                 BP.LearningRate = learningRate;
@@ -178,14 +176,14 @@ namespace NeuralNetworks
 
                 if (error > maxErrorObserved) maxErrorObserved = error;
                 if (error < minErrorObserved) minErrorObserved = error;
-                meanErrorObserved += error;
+                sumErrorObserved += error;
             }
             time2 = DateTime.Now;
             Console.WriteLine("Pocet cyklov ucenia: {0}\nCas ucenia: ", iterations);
             Console.WriteLine(time2 - time1);
             Console.WriteLine("min error: " + minErrorObserved);
             Console.WriteLine("max error: " + maxErrorObserved);
-            avarageError = meanErrorObserved / maxError;
+            avarageError = sumErrorObserved / nRuns;
             Console.WriteLine("mean error: " + avarageError);
             Console.WriteLine();
 
@@ -195,10 +193,9 @@ namespace NeuralNetworks
             maxErrorObserved = 0;
             minErrorObserved = double.MaxValue;
             avarageError = 0;
-            meanErrorObserved = 0;
-            M = new momentumLearning(network);
+            sumErrorObserved = 0;
             time1 = DateTime.Now;
-            for (int i = 0; i < maxError; i++)
+            for (int i = 0; i < nRuns; i++)
             {
                 M = new momentumLearning(network);
                 M.LearningRate = learningRate;
@@ -207,14 +204,14 @@ namespace NeuralNetworks
 
                 if (error > maxErrorObserved) maxErrorObserved = error;
                 if (error < minErrorObserved) minErrorObserved = error;
-                meanErrorObserved += error;
+                sumErrorObserved += error;
             }
             time2 = DateTime.Now;
             Console.WriteLine("Pocet cyklov ucenia: {0}\nCas ucenia: ", iterations);
             Console.WriteLine(time2 - time1);
             Console.WriteLine("min error: " + minErrorObserved);
             Console.WriteLine("max error: " + maxErrorObserved);
-            avarageError = meanErrorObserved / maxError;
+            avarageError = sumErrorObserved / nRuns;
             Console.WriteLine("mean error: " + avarageError);
             Console.WriteLine();
 
@@ -224,10 +221,9 @@ namespace NeuralNetworks
             maxErrorObserved = 0;
             minErrorObserved = double.MaxValue;
             avarageError = 0;
-            meanErrorObserved = 0;
-            BBP = new batchBackPropagation(network);
+            sumErrorObserved = 0;
             time1 = DateTime.Now;
-            for (int i = 0; i < maxError; i++)
+            for (int i = 0; i < nRuns; i++)
             {
                 BBP = new batchBackPropagation(network);
                 BBP.LearningRate = learningRate;
@@ -236,14 +232,14 @@ namespace NeuralNetworks
 
                 if (error > maxErrorObserved) maxErrorObserved = error;
                 if (error < minErrorObserved) minErrorObserved = error;
-                meanErrorObserved += error;
+                sumErrorObserved += error;
             }
             time2 = DateTime.Now;
             Console.WriteLine("Pocet cyklov ucenia: {0}\nCas ucenia: ", iterations);
             Console.WriteLine(time2 - time1);
             Console.WriteLine("min error: " + minErrorObserved);
             Console.WriteLine("max error: " + maxErrorObserved);
-            avarageError = meanErrorObserved / maxError;
+            avarageError = sumErrorObserved / nRuns;
             Console.WriteLine("mean error: " + avarageError);
             Console.WriteLine();
 
@@ -253,10 +249,9 @@ namespace NeuralNetworks
             maxErrorObserved = 0;
             minErrorObserved = double.MaxValue;
             avarageError = 0;
-            meanErrorObserved = 0;
-            BM = new batchMomentum(network);
+            sumErrorObserved = 0;
             time1 = DateTime.Now;
-            for (int i = 0; i < maxError; i++)
+            for (int i = 0; i < nRuns; i++)
             {
                 BM = new batchMomentum(network);
                 BM.LearningRate = learningRate;
@@ -265,14 +260,14 @@ namespace NeuralNetworks
 
                 if (error > maxErrorObserved) maxErrorObserved = error;
                 if (error < minErrorObserved) minErrorObserved = error;
-                meanErrorObserved += error;
+                sumErrorObserved += error;
             }
             time2 = DateTime.Now;
             Console.WriteLine("Pocet cyklov ucenia: {0}\nCas ucenia: ", iterations);
             Console.WriteLine(time2 - time1);
             Console.WriteLine("min error: " + minErrorObserved);
             Console.WriteLine("max error: " + maxErrorObserved);
-            avarageError = meanErrorObserved / maxError;
+            avarageError = sumErrorObserved / nRuns;
             Console.WriteLine("mean error: " + avarageError);
             Console.WriteLine();
 
@@ -281,11 +276,10 @@ namespace NeuralNetworks
             maxErrorObserved = 0;
             minErrorObserved = double.MaxValue;
             avarageError = 0;
-            meanErrorObserved = 0;
-            DBD = new deltaBarDelta(network);
+            sumErrorObserved = 0;
 
             time1 = DateTime.Now;
-            for (int i = 0; i < maxError; i++)
+            for (int i = 0; i < nRuns; i++)
             {
                 DBD = new deltaBarDelta(network);
                 DBD.LearningRate = learningRate;
@@ -294,25 +288,25 @@ namespace NeuralNetworks
 
                 if (error > maxErrorObserved) maxErrorObserved = error;
                 if (error < minErrorObserved) minErrorObserved = error;
-                meanErrorObserved += error;
+                sumErrorObserved += error;
             }
             time2 = DateTime.Now;
             Console.WriteLine("Pocet cyklov ucenia: {0}\nCas ucenia: ", iterations);
             Console.WriteLine(time2 - time1);
             Console.WriteLine("min error: " + minErrorObserved);
             Console.WriteLine("max error: " + maxErrorObserved);
-            avarageError = meanErrorObserved / maxError;
+            avarageError = sumErrorObserved / nRuns;
             Console.WriteLine("mean error: " + avarageError);
             Console.WriteLine();
         }
 
         static void SOM()
         {
-            NeuralNetworks.Neurons.positionNeuron p1 = new positionNeuron(3, new euclideanDistance());
-            NeuralNetworks.Layers.positionLayer pl = new positionLayer(100, 3, p1);
+            positionNeuron p1 = new positionNeuron(3, new euclideanDistance());
+            positionLayer pl = new positionLayer(100, 3, p1);
 
-            NeuralNetworks.Layers.inputLayer inL = new inputLayer(3);
-            NeuralNetworks.Networks.SOMNetwork som = new SOMNetwork();
+            inputLayer inL = new inputLayer(3);
+            SOMNetwork som = new SOMNetwork();
 
             som.addLayer(inL);
             som.addLayer(pl);
@@ -389,8 +383,8 @@ namespace NeuralNetworks
             int[] nNeurons = new int[] { 1, 20, 1 };
             double a = 0.2;
 
-            NeuralNetworks.Functions.sigmoidActivationFunction sig = new sigmoidActivationFunction(a);
-            NeuralNetworks.Networks.backPropagationNetwork network = new backPropagationNetwork(nNeurons, sig);
+            sigmoidActivationFunction sig = new sigmoidActivationFunction(a);
+            backPropagationNetwork network = new backPropagationNetwork(nNeurons, sig);
             network.randomize(0.01, 0.5);
 
 
@@ -423,17 +417,17 @@ namespace NeuralNetworks
 
             Console.WriteLine("       x        output     Sin(x)      E    ");
             Console.WriteLine("-------------------------------------------------");
-            double outputN = 0;
+            double networkOutput = 0;
             double OutputSin = 0;
             for (int i = 0; i < 100; i++)
             {
-                outputN = network.output(new double[] { i * (max / 100) })[0];
+                networkOutput = network.output(new double[] { i * (max / 100) })[0];
                 OutputSin = Math.Sin(i * (max / 100));
                 Console.WriteLine("{0,10:0.##} {1,10:0.####} {2,10:0.####} {3,10:0.####}",
                     i * (max / 100),
-                    outputN,
+                    networkOutput,
                     OutputSin,
-                    Math.Abs(outputN - OutputSin)
+                    Math.Abs(networkOutput - OutputSin)
                     );
             }
         }
@@ -446,7 +440,7 @@ namespace NeuralNetworks
 
             int[] nNeurons = new int[] { 2, 2, 1 };
 
-            NeuralNetworks.Networks.backPropagationNetwork network = new backPropagationNetwork(nNeurons);
+            backPropagationNetwork network = new backPropagationNetwork(nNeurons);
             network.randomize(-1, 1);
 
 
@@ -470,7 +464,7 @@ namespace NeuralNetworks
             };
             
 
-            NeuralNetworks.Learning.batchBackPropagation learn = new batchBackPropagation(network);
+            batchBackPropagation learn = new batchBackPropagation(network);
             learn.LearningRate = learningRate;
 
             time1 = DateTime.Now;
@@ -487,7 +481,7 @@ namespace NeuralNetworks
 
         static void perceptron()
         {
-            NeuralNetworks.Networks.perceptronNetwork network = new perceptronNetwork(new int[] { 2, 1 });
+            perceptronNetwork network = new perceptronNetwork(new int[] { 2, 1 });
             network.randomize(0, 0.1);
 
             double[][] inputs= new double[4][];
@@ -506,7 +500,7 @@ namespace NeuralNetworks
             testSiete(inputs, network);
             Console.WriteLine("\n****************************************************\n");
 
-            NeuralNetworks.Learning.perceptronLearning PL = new perceptronLearning(network);
+            perceptronLearning PL = new perceptronLearning(network);
             PL.LearningRate = 0.3;
             Console.WriteLine("Chyba siete: {0}", PL.learn(inputs, outputs, 150, 0.001));
 
@@ -515,7 +509,7 @@ namespace NeuralNetworks
          
         static void perceptron3DXOR()
         {
-            NeuralNetworks.Networks.perceptronNetwork network = new perceptronNetwork(new int[] { 3, 1 });
+            perceptronNetwork network = new perceptronNetwork(new int[] { 3, 1 });
             network.randomize(0, 0.1);
 
             double[][] inputs = new double[4][];
@@ -535,7 +529,7 @@ namespace NeuralNetworks
             testSiete(inputs, network);
             Console.WriteLine("\n****************************************************\n");
 
-            NeuralNetworks.Learning.perceptronLearning PL = new perceptronLearning(network);
+            perceptronLearning PL = new perceptronLearning(network);
             PL.LearningRate = 0.3;
             Console.WriteLine("Chyba siete: {0}", PL.learn(inputs, outputs, 150, 0.001));
 
@@ -551,10 +545,10 @@ namespace NeuralNetworks
             int[] nNeurons = new int[] { 1, 6, 1 };
             
 
-            NeuralNetworks.Functions.bipolarSigmoidActivationFunction bi = new bipolarSigmoidActivationFunction(0.1);
-            NeuralNetworks.Functions.linearActivationFunction linear = new linearActivationFunction();
+            bipolarSigmoidActivationFunction bi = new bipolarSigmoidActivationFunction(0.1);
+            linearActivationFunction linear = new linearActivationFunction();
             linear.Steepness = 0.8;
-            NeuralNetworks.Networks.linearOutputBackPropagationNetwork network = new linearOutputBackPropagationNetwork(nNeurons, bi, linear);
+            linearOutputBackPropagationNetwork network = new linearOutputBackPropagationNetwork(nNeurons, bi, linear);
             network.randomize(0, 0.1);
 
             int iterations = 15000;
@@ -573,7 +567,7 @@ namespace NeuralNetworks
             outputs[2] = new double[] { 40 };
 
 
-            NeuralNetworks.Learning.backPropagationLearning learn = new backPropagationLearning(network);
+            backPropagationLearning learn = new backPropagationLearning(network);
             learn.LearningRate = learningRate;
 
             time1 = DateTime.Now;
@@ -639,10 +633,10 @@ namespace NeuralNetworks
         /// Vypise vahy neuronov siete.
         /// </summary>
         /// <param name="siet"></param>
-        static void vahyNeuronov(NeuralNetworks.Networks.feedForwardNetwork siet)
+        static void vahyNeuronov(feedForwardNetwork siet)
         {
             Console.WriteLine(" ********* vahy neuronov ********* ");
-            NeuralNetworks.Layers.layer L;
+            layer L;
 
             //vrstvy
             for (int l = 1; l < siet.NLayers; l++)
