@@ -71,6 +71,25 @@ namespace NeuralNetworks.Tests
         }
 
         [Fact]
+        public void CandidateStopsWhenCorrelationStalls()
+        {
+            // kazda zmena korelacie je mensia ako 10: po prvej epoche este 3 epochy trpezlivosti
+            cascadeNetwork net = new cascadeNetwork(2, 1, new sigmoidActivationFunction(0.7));
+            net.lastLayer().getNeuron(0).setWeights(new double[] { 0, 0, -3 });
+            double[][] inputs = FeedForwardTests.xorInputs(), outputs = FeedForwardTests.column(0, 1, 1, 0);
+            cascadeLayer stalled = new cascadeLayer(2, new cascadeNeuron(2, 0, new sigmoidActivationFunction(0.7)));
+            cascadeLayer counted = new cascadeLayer(2, new cascadeNeuron(2, 0, new sigmoidActivationFunction(0.7)));
+            stalled.getNeuron(0).setWeights(new double[] { 0.5, -0.8, 0.2 });
+            counted.getNeuron(0).setWeights(new double[] { 0.5, -0.8, 0.2 });
+
+            new resilientInputLearning(net, stalled, inputs, outputs).learn(1000, 10, 3);
+            resilientInputLearning epochs = new resilientInputLearning(net, counted, inputs, outputs);
+            for (int n = 0; n < 4; n++)
+                epochs.learnEpoch();
+            Assert.Equal(counted.getNeuron(0).getWeights(), stalled.getNeuron(0).getWeights());
+        }
+
+        [Fact]
         public void HiddenLayerReadsItsBiasAndEveryOutputGetsItsValue()
         {
             cascadeNetwork net = new cascadeNetwork(2, 2, new sigmoidActivationFunction(0.7));

@@ -143,6 +143,29 @@ namespace NeuralNetworks.Tests
         }
 
         [Fact]
+        public void BatchMomentumAddsPreviousAppliedChange()
+        {
+            // zmena v 3. epoche = zmena bez momentu + 0.4 * cela zmena v 2. epoche
+            double[][][] start = { new double[][] { new double[] { 0.4, -0.3, 0.2 }, new double[] { -0.5, 0.6, 0.1 } },
+                new double[][] { new double[] { 1.5, -1.2, 0.3 } } };
+            Func<Type, double[][][], int, double[][][]> after = (method, w, cycles) =>
+            {
+                backPropagationNetwork net = new backPropagationNetwork(new int[] { 2, 2, 1 });
+                helper.setWeights(w.Select(l => l.Select(n => (double[])n.Clone()).ToArray()).ToArray(), net);
+                supervisedLearning learning = (supervisedLearning)Activator.CreateInstance(method, net);
+                learning.LearningRate = 0.5;
+                learning.learn(xorInputs(), column(0, 1, 1, 0), cycles, 0);
+                return helper.getWeights(net);
+            };
+            double[][][] w1 = after(typeof(batchMomentum), start, 1), w2 = after(typeof(batchMomentum), start, 2);
+            double[][][] w3 = after(typeof(batchMomentum), start, 3), plain = after(typeof(batchBackPropagation), w2, 1);
+            for (int l = 0; l < 2; l++)
+                for (int i = 0; i < w3[l].Length; i++)
+                    for (int j = 0; j < 3; j++)
+                        Assert.Equal(plain[l][i][j] + 0.4 * (w2[l][i][j] - w1[l][i][j]), w3[l][i][j], 12);
+        }
+
+        [Fact]
         public void LinearOutputNetworkReachesLargeTargets()
         {
             // nastavenie ako v ukazke vysokyVystup

@@ -112,14 +112,14 @@ namespace NeuralNetworks.Learning
 
                     for (int j = 0; j < n.getNInputs() - 1; j++)
                     {
-                        n.setWeight(j, n.getWeight(j) + weightUpdates[l - 1][i][j] + momentum * momentumMatrix[l - 1][i][j]);
-                        momentumMatrix[l - 1][i][j] = weightUpdates[l - 1][i][j];
+                        momentumMatrix[l - 1][i][j] = weightUpdates[l - 1][i][j] + momentum * momentumMatrix[l - 1][i][j];
+                        n.setWeight(j, n.getWeight(j) + momentumMatrix[l - 1][i][j]);
                         weightUpdates[l - 1][i][j] = 0;
                     }
 
                     //bias
-                    n.setWeight(n.getNInputs() - 1, n.getWeight(n.getNInputs() - 1) + weightUpdates[l - 1][i][n.getNInputs() - 1] + momentum * momentumMatrix[l - 1][i][n.getNInputs() - 1]);
-                    momentumMatrix[l - 1][i][n.getNInputs() - 1] = weightUpdates[l - 1][i][n.getNInputs() - 1];
+                    momentumMatrix[l - 1][i][n.getNInputs() - 1] = weightUpdates[l - 1][i][n.getNInputs() - 1] + momentum * momentumMatrix[l - 1][i][n.getNInputs() - 1];
+                    n.setWeight(n.getNInputs() - 1, n.getWeight(n.getNInputs() - 1) + momentumMatrix[l - 1][i][n.getNInputs() - 1]);
                     weightUpdates[l - 1][i][n.getNInputs() - 1] = 0;
                 }
             }

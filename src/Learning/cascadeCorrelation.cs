@@ -502,6 +502,8 @@ namespace NeuralNetworks.Learning
         public override double learn(int nCycles, double minUpdate, int patience)
         {
             double newCorr = 0;
+            double oldCorr = double.MaxValue;
+            int p = 0;
 
             Console.WriteLine("Zaciatok: "+this.networkCorrelation());
 
@@ -511,6 +513,15 @@ namespace NeuralNetworks.Learning
             for (int n = 0; n < nCycles; n++)
             {                
                 newCorr = learnEpoch();
+                if (Math.Abs(newCorr - oldCorr) < minUpdate)
+                    p++;
+                else
+                    p = 0;
+
+                if (p >= patience)
+                    break;
+
+                oldCorr = newCorr;
             }
             
             Console.WriteLine("Koniec  : " + this.networkCorrelation());
