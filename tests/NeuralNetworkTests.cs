@@ -129,6 +129,12 @@ namespace NeuralNetworks.Tests
 
             Utilities.SetInOutToDoubleLists(dgv, ref input, ref output);
             Assert.Equal(new List<double> { 1, 0 }, input);
+
+            // prvy riadok je teraz prazdny: po pretoceni sa preskakuje tiez
+            dgv[0, 0].Value = null;
+            Utilities.SetInOutToDoubleLists(dgv, ref input, ref output);
+            Utilities.SetInOutToDoubleLists(dgv, ref input, ref output);
+            Assert.Equal(new List<double> { 0, 1 }, input);
         }
 
         [Fact]

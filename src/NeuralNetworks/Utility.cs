@@ -139,6 +139,12 @@ namespace NeuralNetworks
             if (contaSet >= dgvSetInOut.RowCount)
             {
                 contaSet = 0;
+                //di nuovo eventuali righe saltate, ora dall'inizio
+                while (contaSet < dgvSetInOut.RowCount &&
+                    (dgvSetInOut[0, contaSet].Value == null || dgvSetInOut[1, contaSet].Value == null))
+                {
+                    contaSet++;
+                }
             }
             //assegno alle liste input e output quelle del set
             input = StringToDoubleList(dgvSetInOut[0, contaSet].Value.ToString());
@@ -157,6 +163,9 @@ namespace NeuralNetworks
             float radius = diametro / 2;
 
             Graphics g = pbx.CreateGraphics();
+            Font font_layer = new Font("Arial", 11f, FontStyle.Bold);
+            Font font_weight = new Font("Arial", 8f);
+            Font font_value = new Font("Arial", diametro / 5, FontStyle.Bold);
             g.Clear(Color.White);
             g.SmoothingMode = SmoothingMode.HighQuality;
 
@@ -173,14 +182,13 @@ namespace NeuralNetworks
             {
                 Layer layer = net.Layers[i];
 
-                SolidBrush sb = new SolidBrush(Color.Lavender);
-                if (i == 0) sb = new SolidBrush(Color.OldLace);
-                else if (i == num_layer - 1) sb = new SolidBrush(Color.Honeydew);
+                Brush sb = Brushes.Lavender;
+                if (i == 0) sb = Brushes.OldLace;
+                else if (i == num_layer - 1) sb = Brushes.Honeydew;
 
-                Pen pen = new Pen(Color.Black, 2);
-                if (markOutput && (i == num_layer - 1)) pen = new Pen(Color.Red, 5);
+                Pen pen = markOutput && (i == num_layer - 1) ? new Pen(Color.Red, 5) : new Pen(Color.Black, 2);
 
-                g.DrawString("Layer " + i, new Font("Arial", 11f, FontStyle.Bold), new SolidBrush(Color.Blue), last_x, radius);
+                g.DrawString("Layer " + i, font_layer, Brushes.Blue, last_x, radius);
                 //posizione y-esima per primo neurone del layer
                 last_y = ((pbx.Height - spacing_neuron * layer.Neurons.Count) / 2) + (diametro);
                 for (int j = 0; j < layer.Neurons.Count; j++)
@@ -196,13 +204,13 @@ namespace NeuralNetworks
                             float y1 = last_y + radius;
                             float x2 = last_x + radius + spacing_layer;
                             float y2 = l_y + spacing_neuron * k;
-                            g.DrawLine(new Pen(Color.Black), x1, y1, x2, y2);
+                            g.DrawLine(Pens.Black, x1, y1, x2, y2);
 
                             if (viewWeight)
                             {
                                 double angolo = Math.Atan((y2 - y1) / (x2 - x1));
                                 string weight = net.Layers[i + 1].Neurons[k].Dendrites[j].Weight.ToString("0.00");
-                                g.DrawString(weight, new Font("Arial", 8f), new SolidBrush(Color.Brown),
+                                g.DrawString(weight, font_weight, Brushes.Brown,
                                     (float)(x2 - ((diametro + 12) * Math.Cos(angolo))),
                                     (float)(y2 - (diametro * Math.Sin(angolo)) - 8));
                             }
@@ -211,7 +219,7 @@ namespace NeuralNetworks
                     }
                     g.DrawEllipse(pen, last_x, last_y, diametro, diametro);
                     g.FillEllipse(sb, last_x, last_y, diametro, diametro);
-                    g.DrawString(layer.Neurons[j].Value.ToString("0.00"), new Font("Arial", diametro / 5, FontStyle.Bold), new SolidBrush(Color.Black),
+                    g.DrawString(layer.Neurons[j].Value.ToString("0.00"), font_value, Brushes.Black,
                         (last_x + radius - diametro / 3.3f), (last_y + radius - diametro / 6));
 
 
@@ -222,7 +230,12 @@ namespace NeuralNetworks
                 }
                 //aggiorno posizione x del layer
                 last_x += spacing_layer;
+                pen.Dispose();
             }
+            font_layer.Dispose();
+            font_weight.Dispose();
+            font_value.Dispose();
+            g.Dispose();
         }
     }
 
